@@ -524,6 +524,9 @@ namespace CS_Fill_UDA_From_Excel
             // row selecting it.
             comboBox.Items.Add(csLocalization.GetText(Constants.paramEndString));
             comboBox.Items[comboBox.SelectedIndex] = csLocalization.GetText("Template") + " (" + templateNameDialog.GetTemplateName() + ")";
+            // Replacing the selected item raises no selection change everywhere (Mono), so the
+            // row's signs are set to the new template's type here.
+            UpdateSignComboBox(row);
             templateNames.Add(templateNameDialog.GetTemplateName());
             FillTemplateStrings();
             // The current row is skipped because its items were already patched above. The other

@@ -167,9 +167,8 @@ namespace CS_Fill_UDA_From_Excel
                     all = sr.ReadToEnd();
                 }
 
-                // Only the platform newline splits lines, so a file with bare LF endings is read
-                // as a single row.
-                foreach (string line in all.Split(new[] { Environment.NewLine }, StringSplitOptions.None))
+                // Lines end with CRLF or with LF alone, whatever the platform's newline is.
+                foreach (string line in all.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None))
                 {
                     string[] csvDatas = line.Split(new String[] { separator }, StringSplitOptions.None);
 
