@@ -524,8 +524,8 @@ namespace CS_Fill_UDA_From_Excel
             // row selecting it.
             comboBox.Items.Add(csLocalization.GetText(Constants.paramEndString));
             comboBox.Items[comboBox.SelectedIndex] = csLocalization.GetText("Template") + " (" + templateNameDialog.GetTemplateName() + ")";
-            // Replacing the selected item raises no selection change everywhere (Mono), so the
-            // row's signs are set to the new template's type here.
+            // Replacing the selected item raises no selection change on every platform (Mono
+            // raises none), so the row's signs are set to the new template's type here.
             UpdateSignComboBox(row);
             templateNames.Add(templateNameDialog.GetTemplateName());
             FillTemplateStrings();
