@@ -85,6 +85,16 @@ public class ConditionDialogTests : IDisposable
         Assert.Equal(new[] { 1, 5, 6, 6, 7, 7, 2, 4, 3 }, Selected(dialog, "parameterComboBox"));
     }
 
+    private static void AddTemplate(ComboBox parameterComboBox, string templateName)
+    {
+        Ui.AnswerDialog<TemplateNameDialog>(nameDialog =>
+        {
+            Ui.Find<TextBox>(nameDialog, "templateNameTextBox")[0].Text = templateName;
+            Ui.Click(nameDialog, "okButton");
+        });
+        parameterComboBox.SelectedIndex = parameterComboBox.Items.Count - 1;
+    }
+
     [Fact]
     public void TemplatesTakeTheSignsOfTheirTypeAndRowsKeepTheirTemplateWhenAnotherIsRemoved()
     {
@@ -97,18 +107,8 @@ public class ConditionDialogTests : IDisposable
         ComboBox[] parameters = Ui.Find<ComboBox>(dialog, "parameterComboBox");
         ComboBox[] signs = Ui.Find<ComboBox>(dialog, "signComboBox");
 
-        Ui.AnswerDialog<TemplateNameDialog>(nameDialog =>
-        {
-            Ui.Find<TextBox>(nameDialog, "templateNameTextBox")[0].Text = "WEIGHT";
-            Ui.Click(nameDialog, "okButton");
-        });
-        parameters[0].SelectedIndex = parameters[0].Items.Count - 1;
-        Ui.AnswerDialog<TemplateNameDialog>(nameDialog =>
-        {
-            Ui.Find<TextBox>(nameDialog, "templateNameTextBox")[0].Text = "PHASE_NAME";
-            Ui.Click(nameDialog, "okButton");
-        });
-        parameters[1].SelectedIndex = parameters[1].Items.Count - 1;
+        AddTemplate(parameters[0], "WEIGHT");
+        AddTemplate(parameters[1], "PHASE_NAME");
 
         Assert.Equal(new[] { "Template (WEIGHT)", "Template (PHASE_NAME)" }, parameters.Take(2).Select(comboBox => comboBox.Text));
         Assert.Equal(new[] { 5, 1, 5 }, signs.Take(3).Select(comboBox => comboBox.Items.Count));
