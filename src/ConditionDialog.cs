@@ -74,6 +74,11 @@ namespace CS_Fill_UDA_From_Excel
             {
                 this.components.Dispose();
             }
+            if (disposing)
+            {
+                addImage?.Dispose();
+                removeImage?.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -509,6 +514,7 @@ namespace CS_Fill_UDA_From_Excel
             TemplateNameDialog templateNameDialog = new TemplateNameDialog(csLocalization, "", objectType, parserInp);
             if (templateNameDialog.ShowDialog(this) != DialogResult.OK)
             {
+                templateNameDialog.Dispose();
                 // If the dialog is cancelled, the row falls back to the start entry so the end
                 // entry is not left selected.
                 comboBox.SelectedIndex = 0;
@@ -528,6 +534,7 @@ namespace CS_Fill_UDA_From_Excel
             // raises none), so the row's signs are set to the new template's type here.
             UpdateSignComboBox(row);
             templateNames.Add(templateNameDialog.GetTemplateName());
+            templateNameDialog.Dispose();
             FillTemplateStrings();
             // The current row is skipped because its items were already patched above. The other
             // rows are rebuilt from the updated templateStrings.
@@ -671,8 +678,10 @@ namespace CS_Fill_UDA_From_Excel
             templateRemoveDialog.FillComboboxWithItems();
             if (templateRemoveDialog.ShowDialog(this) != DialogResult.OK)
             {
+                templateRemoveDialog.Dispose();
                 return;
             }
+            templateRemoveDialog.Dispose();
             // Each removal is applied against oldTemplateNames, which mirrors templateNames.
             // oldTemplateNames is shortened at the end of each pass, so removedIndex always refers
             // to the current list.
@@ -803,12 +812,15 @@ namespace CS_Fill_UDA_From_Excel
         /// </summary>
         private void DrawEmptyMessage()
         {
-            if (IsEmpty())
+            using (Graphics graphics = verticalScrollPanel.CreateGraphics())
             {
-                verticalScrollPanel.CreateGraphics().DrawString(csLocalization.GetText("Press + to add a condition"), this.Font, Brushes.Black, 90f, verticalScrollPanel.Size.Height / 2);
-                return;
+                if (IsEmpty())
+                {
+                    graphics.DrawString(csLocalization.GetText("Press + to add a condition"), this.Font, Brushes.Black, 90f, verticalScrollPanel.Size.Height / 2);
+                    return;
+                }
+                graphics.Clear(SystemColors.Control);
             }
-            verticalScrollPanel.CreateGraphics().Clear(SystemColors.Control);
         }
 
         private void FormOnPaint(object sender, PaintEventArgs e)
