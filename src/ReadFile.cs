@@ -152,13 +152,13 @@ namespace CS_Fill_UDA_From_Excel
         /// Reads the whole text file and treats each line as one row; missing cells are padded with
         /// empty strings up to noOfUDAS + noOfParams, and extra cells are ignored.
         /// </summary>
-        public static bool ReadCSVFile(string path, ref ArrayList artNoList, int noOfUDAS, int noOfParams, string separator)
+        public static bool ReadCSVFile(string path, ref ArrayList rowList, int noOfUDAS, int noOfParams, string separator)
         {
             bool returnValue = true;
             string all = string.Empty;
 
             int firstRowId = 0;
-            int secondRow = noOfUDAS + noOfParams;
+            int noOfCells = noOfUDAS + noOfParams;
             try
             {
                 // Uses the system default code page unless the file has a byte order mark.
@@ -178,7 +178,7 @@ namespace CS_Fill_UDA_From_Excel
                     // empty lines are skipped without ending the read.
                     int rowNo = 1;
                     int columnNo = 0;
-                    for (int i = 0; i < secondRow; i++)
+                    for (int i = 0; i < noOfCells; i++)
                     {
                         if (i < csvDatas.Length)
                         {
@@ -189,7 +189,7 @@ namespace CS_Fill_UDA_From_Excel
                             cells.Add(String.Empty);
                         }
                     }
-                    ReadFile.ReadUDARow(artNoList, cells, ref rowNo, firstRowId, ref columnNo, noOfUDAS, noOfParams);
+                    ReadFile.ReadUDARow(rowList, cells, ref rowNo, firstRowId, ref columnNo, noOfUDAS, noOfParams);
                     rowNo++;
                 }
             }
@@ -206,7 +206,7 @@ namespace CS_Fill_UDA_From_Excel
         /// Reads rows from the 1-based sheet spreadSheetIndex, starting at row 2, and stops at the
         /// first row whose UDA names are all empty.
         /// </summary>
-        public static bool ReadExcelFile(string path, int spreadSheetIndex, ref ArrayList artNoList, int noOfUDAS, int noOfParams)
+        public static bool ReadExcelFile(string path, int spreadSheetIndex, ref ArrayList rowList, int noOfUDAS, int noOfParams)
         {
             bool returnValue = true;
             int firstRowId = Constants.FIRST_EXCEL_ROW_NO;
@@ -251,7 +251,7 @@ namespace CS_Fill_UDA_From_Excel
                                         cells.Add(range.Text);
                                     }
                                     int columnNo = 0; //for columns
-                                    bool isOk = ReadUDARow(artNoList, cells, ref rowNo, firstRowId, ref columnNo, noOfUDAS, noOfParams);
+                                    bool isOk = ReadUDARow(rowList, cells, ref rowNo, firstRowId, ref columnNo, noOfUDAS, noOfParams);
                                     rowNo++;
                                     if (!isOk)
                                     {
