@@ -51,11 +51,9 @@ namespace CS_Fill_UDA_From_Excel
             templateStrings = new string[paraDialogData.additionalParametrNames.Count];
             templateNames = new List<string>();
             templateTypes = new List<ContentAttributesReader.TargetTypes>();
-            Image image = Properties.Resources.aoi;
-            addImage = new Bitmap(image, new Size(10, 10));
+            addImage = new Bitmap(Properties.Resources.aoi, new Size(10, 10));
             addConditionButton.Image = addImage;
-            image = Properties.Resources.aoj;
-            removeImage = new Bitmap(image, new Size(10, 10));
+            removeImage = new Bitmap(Properties.Resources.aoj, new Size(10, 10));
             templateNames.AddRange(this.paraDialogData.additionalParametrNames);
             FillTemplateStrings();
         }
@@ -472,7 +470,6 @@ namespace CS_Fill_UDA_From_Excel
             for (int i = 0; i < conditionRows.Count; i++)
             {
                 string columnName = "";
-                string letter = "";
                 // The column index is zero-based and offset by the first parameter column, so row
                 // i maps to spreadsheet column i + _firstParameterColumnNo. For example, 0 gives
                 // "A", 25 gives "Z", 26 gives "AA" and 27 gives "AB".
@@ -484,12 +481,9 @@ namespace CS_Fill_UDA_From_Excel
                     // remainder 1 gives "B" and 27 / 26 - 1 = 0 gives the leading "A", so 27
                     // becomes "AB".
                     column = column / 26 - 1;
-                    letter += Convert.ToChar(remainder + 65).ToString();
-                    columnName = columnName.Insert(0, letter);
-                    letter = "";
+                    columnName = columnName.Insert(0, Convert.ToChar(remainder + 65).ToString());
                 }
-                letter += Convert.ToChar(column + 65).ToString();
-                columnName = columnName.Insert(0, letter);
+                columnName = columnName.Insert(0, Convert.ToChar(column + 65).ToString());
                 conditionRows[i].ColumnTextBox.Text = columnName;
             }
         }

@@ -23,7 +23,7 @@ namespace CS_Fill_UDA_From_Excel
         {
             _firstParameterColumnNo = firstParameterColumnNo;
 
-            _listOfParameterData = new List<ParameterData>(); ;
+            _listOfParameterData = new List<ParameterData>();
 
             if (setDefaultValues)
             {

@@ -237,10 +237,9 @@ namespace CS_Fill_UDA_From_Excel
                             // Reading starts at row 2; whether a row is kept also depends on
                             // Constants.FIRST_EXCEL_ROW_NO.
                             int rowNo = 2;
-                            bool loop = false; //for rows
                             try
                             {
-                                while (!loop)
+                                while (true)
                                 {
                                     List<string> cells = new List<string>();
                                     for (int colNo = 1; colNo <= noOfCells; colNo++)
@@ -290,11 +289,9 @@ namespace CS_Fill_UDA_From_Excel
 
         public static double GetDoubleFromString(string str)
         {
-            double returnValue;
             // For example "2,5" becomes "2.5" and parses as 2.5 in any culture; an empty or
             // non-numeric string throws.
-            returnValue = Convert.ToDouble(str.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
-            return returnValue;
+            return Convert.ToDouble(str.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
         }
         public static int GetIntFromString(string str)
         {
