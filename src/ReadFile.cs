@@ -234,9 +234,8 @@ namespace CS_Fill_UDA_From_Excel
                         int noOfCells = noOfUDAS + noOfParams;
                         if (sheet != null)
                         {
-                            // Reading starts at row 2; whether a row is kept also depends on
-                            // Constants.FIRST_EXCEL_ROW_NO.
-                            int rowNo = 2;
+                            // Reading starts at the first data row, below the titles.
+                            int rowNo = firstRowId;
                             try
                             {
                                 while (true)
