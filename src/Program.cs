@@ -80,25 +80,23 @@ namespace CS_Fill_UDA_From_Excel
         {
             Boolean returnValue = false;
 
+            System.Diagnostics.Process[] processes =
+                System.Diagnostics.Process.GetProcessesByName("Tekla.Structures");
+
+            if (processes != null)
             {
-                System.Diagnostics.Process[] processes =
-                    System.Diagnostics.Process.GetProcessesByName("Tekla.Structures");
+                foreach (System.Diagnostics.Process proc in processes)
+                    if (proc != null)
+                    {
+                        _handle = proc.MainWindowHandle;
+                        returnValue = true;
+                        break;
 
-                if (processes != null)
-                {
-                    foreach (System.Diagnostics.Process proc in processes)
-                        if (proc != null)
-                        {
-                            _handle = proc.MainWindowHandle;
-                            returnValue = true;
-                            break;
-
-                        }
-                }
-                if (!returnValue)
-                {
-                    _handle = IntPtr.Zero;
-                }
+                    }
+            }
+            if (!returnValue)
+            {
+                _handle = IntPtr.Zero;
             }
             return returnValue;
         }
