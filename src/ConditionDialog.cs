@@ -34,27 +34,27 @@ namespace CS_Fill_UDA_From_Excel
         #endregion
 
         /// <summary>
-        /// paraDialogData is shared with the caller. objecType selects between part (0), bolt group
-        /// (1), reference object (2) and assembly (3) parameter enums. Rows are not created here;
-        /// FillRows must be called to load the saved conditions.
+        /// paraDialogData is shared with the caller. objectType selects between part (0), bolt
+        /// group (1), reference object (2) and assembly (3) parameter enums. Rows are not created
+        /// here; FillRows must be called to load the saved conditions.
         /// </summary>
-        public ConditionDialog(CSLocalization csLocalization, string[] paramStringsTranslated, ref ParaDialogData paraDialogData, int objecType, ParserInp parserInp)
+        public ConditionDialog(CSLocalization csLocalization, string[] paramStringsTranslated, ref ParaDialogData paraDialogData, int objectType, ParserInp parserInp)
         {
             InitializeComponent();
             this.csLocalization = csLocalization;
             this.csLocalization.Localize(this);
             this.paramStringsTranslated = paramStringsTranslated;
             conditionRows = new List<ConditionRow>();
-            objectType = objecType;
+            this.objectType = objectType;
             this.paraDialogData = paraDialogData;
             this.parserInp = parserInp;
-            templateStrings = new string[paraDialogData.additionalParametrNames.Count];
+            templateStrings = new string[paraDialogData.additionalParameterNames.Count];
             templateNames = new List<string>();
             templateTypes = new List<ContentAttributesReader.TargetTypes>();
             addImage = new Bitmap(Properties.Resources.aoi, new Size(10, 10));
             addConditionButton.Image = addImage;
             removeImage = new Bitmap(Properties.Resources.aoj, new Size(10, 10));
-            templateNames.AddRange(this.paraDialogData.additionalParametrNames);
+            templateNames.AddRange(this.paraDialogData.additionalParameterNames);
             FillTemplateStrings();
         }
 
@@ -354,7 +354,7 @@ namespace CS_Fill_UDA_From_Excel
                 // remove button, and then appends a fresh add button at the end of the panel.
                 ConditionRow row = AddConditionRow(FindAddButton());
                 row.ParameterComboBox.SelectedIndex = parameterData.selectedItem;
-                row.SignComboBox.SelectedIndex = (int)parameterData.singType;
+                row.SignComboBox.SelectedIndex = (int)parameterData.signType;
                 DrawEmptyMessage();
                 UpdateDropDownWidths();
             }
@@ -600,7 +600,7 @@ namespace CS_Fill_UDA_From_Excel
             paraDialogData._listOfParameterData = GetParameterData();
             // The list itself is handed over, so template additions or removals made here become
             // the data's names.
-            paraDialogData.additionalParametrNames = templateNames;
+            paraDialogData.additionalParameterNames = templateNames;
         }
 
         private List<ParameterData> GetParameterData()

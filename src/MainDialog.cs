@@ -372,7 +372,7 @@ namespace CS_Fill_UDA_From_Excel
                 double number = 0;
                 if (modelObject.GetReportProperty(propertyName, ref number))
                 {
-                    if (!IsNumberMatching(number, condition.singType, cell))
+                    if (!IsNumberMatching(number, condition.signType, cell))
                     {
                         return false;
                     }

@@ -12,7 +12,7 @@ namespace CS_Fill_UDA_From_Excel
         public List<ParameterData> _listOfParameterData;
         public int _firstParameterColumnNo;
 
-        public List<string> additionalParametrNames = new List<string>();
+        public List<string> additionalParameterNames = new List<string>();
         public bool isShown;
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace CS_Fill_UDA_From_Excel
             }
         }
         /// <summary>
-        /// Leaves every field null except additionalParametrNames, so callers must set
+        /// Leaves every field null except additionalParameterNames, so callers must set
         /// _listOfParameterData before using it.
         /// </summary>
         public ParaDialogData()

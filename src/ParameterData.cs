@@ -13,7 +13,7 @@ namespace CS_Fill_UDA_From_Excel
         /// is matched when there is no template name.
         /// </summary>
         public Enum parameter;
-        public Constants.signType singType;
+        public Constants.signType signType;
         public string templateName;
         public int selectedItem;
 
@@ -44,7 +44,7 @@ namespace CS_Fill_UDA_From_Excel
         private ParameterData(Enum parameter, Constants.signType sign, string templateName, int selectedItem)
         {
             this.parameter = parameter;
-            singType = sign;
+            signType = sign;
             this.templateName = templateName;
             this.selectedItem = selectedItem;
         }

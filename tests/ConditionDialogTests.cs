@@ -55,7 +55,7 @@ public class ConditionDialogTests : IDisposable
 
         ParaDialogData saved = mainDialog.paraDialogData;
         ParaDialogData defaults = new ParaDialogData(2);
-        defaults._listOfParameterData[1].singType = Constants.signType.GE;
+        defaults._listOfParameterData[1].signType = Constants.signType.GE;
         Assert.Equal(defaults._listOfParameterData.Select(Describe), saved._listOfParameterData.Select(Describe));
 
         dialog = OpenConditions();
@@ -69,7 +69,7 @@ public class ConditionDialogTests : IDisposable
 
     private static string Describe(ParameterData data)
     {
-        return data.parameter + " " + data.singType + " " + data.templateName + " " + data.selectedItem;
+        return data.parameter + " " + data.signType + " " + data.templateName + " " + data.selectedItem;
     }
 
     [Fact]
@@ -126,7 +126,7 @@ public class ConditionDialogTests : IDisposable
         Assert.Equal("<", signs[2].Text);
         Ui.Click(dialog, "okButton");
         ParameterData saved = mainDialog.paraDialogData._listOfParameterData[1];
-        Assert.Equal(new[] { "PHASE_NAME" }, mainDialog.paraDialogData.additionalParametrNames);
+        Assert.Equal(new[] { "PHASE_NAME" }, mainDialog.paraDialogData.additionalParameterNames);
         Assert.Equal("TEMPLATE PHASE_NAME 13", saved.parameter + " " + saved.templateName + " " + saved.selectedItem);
         Environment.SetEnvironmentVariable("XS_TEMPLATE_DIRECTORY", null);
         Directory.Delete(folder, true);
